@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// isOn holds the AND of the inputs, while the output wire gets its inverse.
+/// </summary>
+public class NANDGate : Gate
+{
+	/// <summary>
+	/// The state of input one.
+	/// </summary>
+	private BasePoweredCompontent stateOne;
+
+	/// <summary>
+	/// The state of input two.
+	/// </summary>
+	private BasePoweredCompontent stateTwo;
+	
+	void Start()
+	{
+		initialize();
+	}
+
+	private void initialize()
+	{
+		stateOne = inputOne.GetComponent<BasePoweredCompontent>();
+		stateTwo = inputTwo.GetComponent<BasePoweredCompontent>();
+	}
+
+	/// <summary>
+	/// Checks the state of the NAND Gate.
+	/// </summary>
+	public override void checkState()
+	{
+		if (stateOne == null || stateTwo == null)
+		{
+			initialize();
+		}
+		
+		// Only both inputs on turns the output off; isOn is set true in that case, so getState
+		// reports the AND, not the output.
+		if (stateOne.getState() && stateTwo.getState())
+		{
+			isOn = true;
+			output.SendMessage("setOff");
+		}
+		else
+		{
+			isOn = false;
+			output.SendMessage("setOn");
+		}
+	}
+}
