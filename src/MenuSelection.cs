@@ -59,7 +59,7 @@ public class MenuSelection : MonoBehaviour {
 					//if it's endless mode
 					if(LevelManager.endlessMode){
 						//load a random level instead
-						LevelRandomizer.loadRandomLevel();
+						AlternateLevelRandomizer.loadRandomLevel();
 					}
 					//otherwise load the normal level select
 					else{

@@ -1,0 +1,93 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using GoogleMobileAds.Common;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts clean: no objects, its own data folder, the game's statics back at their start.
+public abstract class GameTest
+{
+	// the scenes loaded, in order
+	protected readonly List<string> loads = new List<string>();
+
+	protected GameTest()
+	{
+		Engine.Reset();
+		Engine.DataPath = Path.Combine(Path.GetTempPath(), "logic-gates-tests", Guid.NewGuid().ToString("N"));
+		Engine.LoadScene = name => loads.Add(name);
+		EventManager.resetEvents();
+		GameScores.currentLevelScores = new Hashtable();
+		GameScores.currentButtons = GameScores.currentSwitches = GameScores.totalEndlessScore = 0;
+		EndSign.isOn = EndSign.isRestarting = LevelManager.endlessMode = CameraControl.isSwiping = AlternateLevelRandomizer.startFade = false;
+		MoveCounter.numMoves = 0;
+		BannerClient.latest = null;
+	}
+
+	protected static GameObject find(string name) => GameObject.Find(name);
+
+	protected static T component<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+	protected static void camera()
+	{
+		GameObject camera = Level.make("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 0, -10);
+		camera.AddComponent<Camera>();
+	}
+
+	protected static GameObject clickable(string name, float x = 0, float y = 0, GameObject parent = null)
+	{
+		GameObject go = Level.make(name, x, y, parent);
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<BoxCollider2D>();
+		return go;
+	}
+
+	protected static FaderControl fader(string name = "LevelFader")
+	{
+		GameObject go = Level.make(name);
+		Level.make("Overlay", 0, 0, go).AddComponent<SpriteRenderer>();
+		FaderControl fader = go.AddComponent<FaderControl>();
+		fader.objectsToFade = new[] { go.transform.Find("Overlay").gameObject };
+		fader.maxVisibility = new[] { 1f };
+		fader.fadeTime = 1;
+		return fader;
+	}
+
+	// loads the example's level under that name, as the game would
+	protected void level(string name = "Level1")
+	{
+		Engine.LoadScene = scene =>
+		{
+			loads.Add(scene);
+			if (scene.StartsWith("Level"))
+				Level.Build();
+		};
+		Application.LoadLevel(name);
+		Engine.Frame(1f / 60);
+		Engine.Frame(1f / 60);
+	}
+
+	protected static bool wireOn(string name) => component<Wire>(name).isOn;
+
+	protected static string moves() => component<TextMesh>("MovesText").text;
+
+	protected static int starsShown()
+	{
+		int stars = 0;
+		for (int i = 1; i <= 3; i++)
+			stars += component<Animator>("Star" + i).GetBool("on") ? 1 : 0;
+		return stars;
+	}
+
+	// presses both buttons of the example's level and waits for the stars
+	protected static void win()
+	{
+		Engine.Click(find("ButtonA"));
+		Engine.Click(find("ButtonB"));
+		Engine.Run(4);
+	}
+}
