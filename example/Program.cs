@@ -62,8 +62,9 @@ public static class Level
 		return go.AddComponent<T>();
 	}
 
-	// the level: two power buttons into an AND gate whose output lights the end sign
-	public static void Build()
+	// the level: two power buttons into an AND gate whose output lights the end sign; a test may
+	// add parts to the circuit before the gate manager reads it
+	public static void Build(Action addToCircuit = null)
 	{
 		GameObject camera = make("Main Camera");
 		camera.tag = "MainCamera";
@@ -106,6 +107,7 @@ public static class Level
 		and.inputOne = wireA;
 		and.inputTwo = wireB;
 		and.output = output;
+		addToCircuit?.Invoke();
 		// after the wires, which its first check sets
 		make("GateManager").AddComponent<GateManager>();
 

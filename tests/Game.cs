@@ -38,6 +38,13 @@ public abstract class GameTest
 		camera.AddComponent<Camera>();
 	}
 
+	protected static GameObject prefab<T>(string name, string tag) where T : Component
+	{
+		GameObject go = new GameObject(name) { tag = tag };
+		go.AddComponent<T>();
+		return Engine.Prefab(name, go);
+	}
+
 	protected static GameObject clickable(string name, float x = 0, float y = 0, GameObject parent = null)
 	{
 		GameObject go = Level.make(name, x, y, parent);
@@ -58,13 +65,13 @@ public abstract class GameTest
 	}
 
 	// loads the example's level under that name, as the game would
-	protected void level(string name = "Level1")
+	protected void level(string name = "Level1", Action addToCircuit = null)
 	{
 		Engine.LoadScene = scene =>
 		{
 			loads.Add(scene);
 			if (scene.StartsWith("Level"))
-				Level.Build();
+				Level.Build(addToCircuit);
 		};
 		Application.LoadLevel(name);
 		Engine.Frame(1f / 60);
