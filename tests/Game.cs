@@ -23,6 +23,7 @@ public abstract class GameTest
 		GameScores.currentButtons = GameScores.currentSwitches = GameScores.totalEndlessScore = 0;
 		EndSign.isOn = EndSign.isRestarting = LevelManager.endlessMode = CameraControl.isSwiping = AlternateLevelRandomizer.startFade = false;
 		MoveCounter.numMoves = 0;
+		ConfigInfo.globalScaleUp = ConfigInfo.globalMoveUp = 1;
 		BannerClient.latest = null;
 	}
 
@@ -43,6 +44,14 @@ public abstract class GameTest
 		GameObject go = new GameObject(name) { tag = tag };
 		go.AddComponent<T>();
 		return Engine.Prefab(name, go);
+	}
+
+	// the pool that serves the wires' current icons
+	protected static void pool()
+	{
+		GameObject icon = new GameObject("CurrentIcon");
+		icon.AddComponent<CurrentIcon>();
+		Level.make("ObjectPool").AddComponent<ObjectPool>().objectPrefabs = new[] { Engine.Prefab("CurrentIcon", icon) };
 	}
 
 	protected static GameObject clickable(string name, float x = 0, float y = 0, GameObject parent = null)
