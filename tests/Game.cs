@@ -15,6 +15,12 @@ public abstract class GameTest
 
 	protected GameTest()
 	{
+		clean();
+	}
+
+	protected void clean()
+	{
+		loads.Clear();
 		Engine.Reset();
 		Engine.DataPath = Path.Combine(Path.GetTempPath(), "logic-gates-tests", Guid.NewGuid().ToString("N"));
 		Engine.LoadScene = name => loads.Add(name);
@@ -97,6 +103,25 @@ public abstract class GameTest
 		for (int i = 1; i <= 3; i++)
 			stars += component<Animator>("Star" + i).GetBool("on") ? 1 : 0;
 		return stars;
+	}
+
+	// a level select button with its number label and three rating icons
+	protected static GameObject levelButton()
+	{
+		GameObject go = clickable("LevelSelectButton");
+		LevelSelectButton button = go.AddComponent<LevelSelectButton>();
+		button.levelLabel = Level.text("Label", go);
+		GameObject[] icons = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			icons[i] = Level.make("Icon" + i, 0, 0, go);
+			icons[i].AddComponent<SpriteRenderer>();
+			icons[i].AddComponent<LevelSelectRatingIcon>().onIcon = Level.sprite("star on");
+		}
+		button.ratingIcon1 = icons[0];
+		button.ratingIcon2 = icons[1];
+		button.ratingIcon3 = icons[2];
+		return go;
 	}
 
 	// presses both buttons of the example's level and waits for the stars

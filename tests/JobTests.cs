@@ -258,19 +258,7 @@ public class JobTests : GameTest
 		camera();
 		Level.make("GameScores").AddComponent<GameScores>();
 		fader();
-		GameObject prefab = clickable("LevelSelectButton");
-		LevelSelectButton button = prefab.AddComponent<LevelSelectButton>();
-		button.levelLabel = Level.text("Label", prefab);
-		GameObject[] icons = new GameObject[3];
-		for (int i = 0; i < 3; i++)
-		{
-			icons[i] = Level.make("Icon" + i, 0, 0, prefab);
-			icons[i].AddComponent<SpriteRenderer>();
-			icons[i].AddComponent<LevelSelectRatingIcon>().onIcon = Level.sprite("star on");
-		}
-		button.ratingIcon1 = icons[0];
-		button.ratingIcon2 = icons[1];
-		button.ratingIcon3 = icons[2];
+		GameObject prefab = levelButton();
 		Level.make("ObjectPool").AddComponent<ObjectPool>().objectPrefabs = new[] { Engine.Prefab("LevelSelectButton", prefab), Engine.Prefab("StraightBar", new GameObject("StraightBar")) };
 		GameObject holder = Level.make("Buttons", -1.8f, 2.3f);
 		holder.AddComponent<LevelButtonCreator>();
