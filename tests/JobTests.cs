@@ -151,6 +151,11 @@ public class JobTests : GameTest
 		BannerClient banner = BannerClient.latest;
 		Assert.Equal(("win-screen-banner", AdSize.Banner, AdPosition.Bottom), (banner.adUnitId, banner.adSize, banner.position));
 		Assert.True(banner.loaded && banner.shown);
+		Engine.Click(find("Replay"));
+		Assert.False(banner.shown);
+		win();
+		Assert.Same(banner, BannerClient.latest);
+		Assert.True(banner.shown);
 		Engine.Click(find("Next"));
 		Assert.True(banner.destroyed);
 	}

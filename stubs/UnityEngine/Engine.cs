@@ -203,7 +203,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in copies.ToArray())
 				if (pair.Key is Component && !(pair.Key is Transform))
 					foreach (FieldInfo field in pair.Key.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-						if (!field.IsInitOnly && serialized(field.FieldType))
+						if (!field.IsInitOnly)
 							field.SetValue(pair.Value, remap(field.GetValue(pair.Key), copies));
 			awaken(root);
 			return root;
@@ -229,15 +229,12 @@ namespace UnityEngine
 			return go;
 		}
 
-		// the field types the engine copies into a clone
-		private static bool serialized(Type type) => type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || (type.IsArray && serialized(type.GetElementType()));
-
 		// a reference inside the cloned hierarchy points at its clone
 		private static object remap(object value, Dictionary<Object, Object> copies)
 		{
 			if (value is Object obj)
 				return copies.TryGetValue(obj, out Object twin) ? twin : obj;
-			if (value is Array array && !array.GetType().GetElementType().IsValueType)
+			if (value is Array array)
 			{
 				Array twins = (Array)array.Clone();
 				for (int i = 0; i < twins.Length; i++)
