@@ -158,6 +158,9 @@ public static class Level
 		}
 	}
 
+	// "Level1" to "Level135", not "LevelSelect"
+	public static bool isLevel(string scene) => scene.StartsWith("Level") && int.TryParse(scene.Substring("Level".Length), out int number);
+
 	static string onOff(bool on) => on ? "on" : "off";
 
 	// what the scene shows, on one line
@@ -184,7 +187,7 @@ public static class Program
 		bool ended = false;
 		Engine.LoadScene = name =>
 		{
-			if (name.StartsWith("Level"))
+			if (Level.isLevel(name))
 				Level.Build();
 			else
 			{

@@ -85,7 +85,7 @@ public abstract class GameTest
 		Engine.LoadScene = scene =>
 		{
 			loads.Add(scene);
-			if (scene.StartsWith("Level"))
+			if (Level.isLevel(scene))
 				Level.Build(addToCircuit);
 		};
 		Application.LoadLevel(name);
