@@ -43,7 +43,9 @@ public class RuleTests : GameTest
 		gate.inputTwo = find("Wire2");
 		gate.output = find("Out");
 		start();
-		return press("") + press("In1") + (press("In1") == "" ? "" : press("In2")) + press("In1");
+		string seen = press("") + press("In1");
+		press("In1");
+		return seen + press("In2") + press("In1");
 	}
 
 	[Fact]
