@@ -54,22 +54,51 @@ public static class Level
 		return go;
 	}
 
-	static T clickable<T>(string name, float x, float y, GameObject parent) where T : Component
+	public static GameObject clickable(string name, float x = 0, float y = 0, GameObject parent = null)
 	{
 		GameObject go = make(name, x, y, parent);
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<BoxCollider2D>();
-		return go.AddComponent<T>();
+		return go;
+	}
+
+	static T clickable<T>(string name, float x, float y, GameObject parent) where T : Component => clickable(name, x, y, parent).AddComponent<T>();
+
+	public static void camera()
+	{
+		GameObject camera = make("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 0, -10);
+		camera.AddComponent<Camera>();
+	}
+
+	// the pool that serves the wires' current icons
+	public static void pool()
+	{
+		GameObject icon = new GameObject("CurrentIcon");
+		icon.AddComponent<SpriteRenderer>();
+		icon.AddComponent<CurrentIcon>();
+		make("ObjectPool").AddComponent<ObjectPool>().objectPrefabs = new[] { Engine.Prefab("CurrentIcon", icon) };
+	}
+
+	// the screen fader, its overlay faded in and out
+	public static FaderControl fader()
+	{
+		GameObject fader = make("LevelFader");
+		GameObject overlay = make("FadeOverlay", 0, 0, fader);
+		overlay.AddComponent<SpriteRenderer>();
+		FaderControl faderControl = fader.AddComponent<FaderControl>();
+		faderControl.objectsToFade = new[] { overlay };
+		faderControl.maxVisibility = new[] { 1f };
+		faderControl.fadeTime = 1;
+		return faderControl;
 	}
 
 	// the level: two power buttons into an AND gate whose output lights the end sign; a test may
 	// add parts to the circuit before the gate manager reads it
 	public static void Build(Action addToCircuit = null)
 	{
-		GameObject camera = make("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>();
+		camera();
 		make("GameScores").AddComponent<GameScores>();
 		GameObject moveCounter = make("MoveCounter");
 		LevelManager levelManager = make("LevelManager").AddComponent<LevelManager>();
@@ -85,18 +114,8 @@ public static class Level
 		make("Music").AddComponent<AudioSource>();
 		moveCounter.AddComponent<BoxCollider2D>();
 		moveCounter.AddComponent<MoveCounter>().moveDisplay = text("MovesText", moveCounter);
-		GameObject icon = new GameObject("CurrentIcon");
-		icon.AddComponent<SpriteRenderer>();
-		icon.AddComponent<CurrentIcon>();
-		make("ObjectPool").AddComponent<ObjectPool>().objectPrefabs = new[] { Engine.Prefab("CurrentIcon", icon) };
-		GameObject fader = make("LevelFader");
-		GameObject overlay = make("FadeOverlay", 0, 0, fader);
-		overlay.AddComponent<SpriteRenderer>();
-		FaderControl faderControl = fader.AddComponent<FaderControl>();
-		faderControl.objectsToFade = new[] { overlay };
-		faderControl.maxVisibility = new[] { 1f };
-		faderControl.fadeTime = 1;
-		fader.AddComponent<StartFade>();
+		pool();
+		fader().gameObject.AddComponent<StartFade>();
 
 		GameObject wireA = wire("WireBUTTON_A", -1, -1.5f), wireB = wire("WireBUTTON_B", 1, -1.5f), output = wire("OutputWire", 0, 1);
 		button("ButtonA", -1, -3, wireA);

@@ -37,46 +37,11 @@ public abstract class GameTest
 
 	protected static T component<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
-	protected static void camera()
-	{
-		GameObject camera = Level.make("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>();
-	}
-
 	protected static GameObject prefab<T>(string name, string tag) where T : Component
 	{
 		GameObject go = new GameObject(name) { tag = tag };
 		go.AddComponent<T>();
 		return Engine.Prefab(name, go);
-	}
-
-	// the pool that serves the wires' current icons
-	protected static void pool()
-	{
-		GameObject icon = new GameObject("CurrentIcon");
-		icon.AddComponent<CurrentIcon>();
-		Level.make("ObjectPool").AddComponent<ObjectPool>().objectPrefabs = new[] { Engine.Prefab("CurrentIcon", icon) };
-	}
-
-	protected static GameObject clickable(string name, float x = 0, float y = 0, GameObject parent = null)
-	{
-		GameObject go = Level.make(name, x, y, parent);
-		go.AddComponent<SpriteRenderer>();
-		go.AddComponent<BoxCollider2D>();
-		return go;
-	}
-
-	protected static FaderControl fader(string name = "LevelFader")
-	{
-		GameObject go = Level.make(name);
-		Level.make("Overlay", 0, 0, go).AddComponent<SpriteRenderer>();
-		FaderControl fader = go.AddComponent<FaderControl>();
-		fader.objectsToFade = new[] { go.transform.Find("Overlay").gameObject };
-		fader.maxVisibility = new[] { 1f };
-		fader.fadeTime = 1;
-		return fader;
 	}
 
 	// loads the example's level under that name, as the game would
@@ -108,7 +73,7 @@ public abstract class GameTest
 	// a level select button with its number label and three rating icons
 	protected static GameObject levelButton()
 	{
-		GameObject go = clickable("LevelSelectButton");
+		GameObject go = Level.clickable("LevelSelectButton");
 		LevelSelectButton button = go.AddComponent<LevelSelectButton>();
 		button.levelLabel = Level.text("Label", go);
 		GameObject[] icons = new GameObject[3];

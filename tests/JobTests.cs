@@ -23,7 +23,7 @@ public class JobTests : GameTest
 	{
 		level("Level1", () =>
 		{
-			GameObject flip = clickable("TwoWaySwitch", 2.5f, -1.5f);
+			GameObject flip = Level.clickable("TwoWaySwitch", 2.5f, -1.5f);
 			flip.tag = "InputButton";
 			flip.AddComponent<Animator>();
 			flip.AddComponent<AudioSource>();
@@ -163,10 +163,10 @@ public class JobTests : GameTest
 	// the main menu scene: the menus, their buttons, the classic wire animation and two lit wires
 	static void mainMenu()
 	{
-		camera();
+		Level.camera();
 		Level.make("GameScores").AddComponent<GameScores>();
-		FaderControl fade = fader();
-		pool();
+		FaderControl fade = Level.fader();
+		Level.pool();
 		GameObject controller = Level.make("AllMenus");
 		AllMenuController menus = controller.AddComponent<AllMenuController>();
 		menus.mainMenu = Level.make("Main", 0, 0, controller);
@@ -183,7 +183,7 @@ public class JobTests : GameTest
 		string[] names = { "Classic", "Endless", "Stats", "Credits", "Back", "ClassicContinue", "EndlessContinue", "Help" };
 		for (int i = 0; i < names.Length; i++)
 		{
-			GameObject go = clickable(names[i], i % 2 * 2 - 1, 1 - i / 2);
+			GameObject go = Level.clickable(names[i], i % 2 * 2 - 1, 1 - i / 2);
 			if (names[i] == "Endless")
 			{
 				Level.text("Line1", go);
@@ -244,12 +244,12 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job03_BackKeyLoadsTheMainMenuAndQuitsFromIt()
 	{
-		fader();
+		Level.fader();
 		Engine.Run(0.1f);
 		Engine.Key(KeyCode.Escape);
 		Engine.Frame(0.1f);
 		Assert.Equal(new[] { "MainMenu" }, loads);
-		fader();
+		Level.fader();
 		Engine.Run(0.1f);
 		Engine.Key(KeyCode.Escape);
 		Engine.Frame(0.1f);
@@ -260,9 +260,9 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job04_LevelSelectLocksRatesLoadsAndPages()
 	{
-		camera();
+		Level.camera();
 		Level.make("GameScores").AddComponent<GameScores>();
-		fader();
+		Level.fader();
 		GameObject prefab = levelButton();
 		Level.make("ObjectPool").AddComponent<ObjectPool>().objectPrefabs = new[] { Engine.Prefab("LevelSelectButton", prefab), Engine.Prefab("StraightBar", new GameObject("StraightBar")) };
 		GameObject holder = Level.make("Buttons", -1.8f, 2.3f);
@@ -354,7 +354,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job10_SettingsResetOnlyAfterConfirmation()
 	{
-		camera();
+		Level.camera();
 		saveScores();
 		StatsMenu shown = stats();
 		GameObject panel = Level.make("SettingsPanel"), confirmation = Level.make("Confirmation"), result = Level.make("Result");
@@ -362,7 +362,7 @@ public class JobTests : GameTest
 		GameObject[] parents = { null, panel, confirmation, confirmation, result };
 		for (int i = 0; i < names.Length; i++)
 		{
-			GameObject go = clickable(names[i], i - 2, 0, parents[i]);
+			GameObject go = Level.clickable(names[i], i - 2, 0, parents[i]);
 			SettingsButton button = go.AddComponent<SettingsButton>();
 			button.settingsMenu = panel;
 			button.resetConfirmation = confirmation;
@@ -397,7 +397,7 @@ public class JobTests : GameTest
 	static void soundScene()
 	{
 		Level.make("Initialization").AddComponent<Initialization>();
-		camera();
+		Level.camera();
 		GameObject manager = Level.make("SoundManager");
 		manager.AddComponent<BoxCollider2D>();
 		manager.AddComponent<SoundManager>();
@@ -406,7 +406,7 @@ public class JobTests : GameTest
 		Level.make("Music").AddComponent<AudioSource>();
 		foreach (string name in new[] { "SoundToggle", "MusicToggle" })
 		{
-			SoundControlButton toggle = clickable(name, name == "SoundToggle" ? -1 : 1).AddComponent<SoundControlButton>();
+			SoundControlButton toggle = Level.clickable(name, name == "SoundToggle" ? -1 : 1).AddComponent<SoundControlButton>();
 			toggle.isSound = name == "SoundToggle";
 			toggle.isMusic = !toggle.isSound;
 			toggle.onSprite = Level.sprite("on");
@@ -439,7 +439,7 @@ public class JobTests : GameTest
 	// a tutorial: its content slides in, with the inputs and output it shows, and a Done button
 	static GameObject tutorial(string name, float x)
 	{
-		pool();
+		Level.pool();
 		GameObject tutorial = Level.make(name, x, 0);
 		GameObject content = Level.make("TutorialContent", x, 0, tutorial);
 		content.AddComponent<Animator>();
@@ -449,21 +449,21 @@ public class JobTests : GameTest
 		play.input2 = Level.wire("TutorialIn2", x + 1, -1);
 		play.output = Level.wire("TutorialOut", x, 1);
 		play.largeCollider = Level.make("Blocker", x, 0, tutorial);
-		clickable("Done", x, -2, tutorial).AddComponent<TutorialDoneButton>().tutorial = content;
+		Level.clickable("Done", x, -2, tutorial).AddComponent<TutorialDoneButton>().tutorial = content;
 		return tutorial;
 	}
 
 	[Fact]
 	public void Job12_HelpMenuUnlocksViewedTutorialsAndPlaysThem()
 	{
-		camera();
+		Level.camera();
 		Level.make("GameScores").AddComponent<GameScores>().tutorialsViewed["ANDTutorial"] = true;
 		GameObject and = tutorial("ANDTutorial", 0), or = new GameObject("ORTutorial");
 		Engine.Prefab("GameElements/Tutorials/ANDTutorial", and);
 		string[] names = { "AndHelp", "OrHelp", "ReplayHelp" };
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject go = clickable(names[i], 0, 1 - i);
+			GameObject go = Level.clickable(names[i], 0, 1 - i);
 			Level.text("Shadow", Level.text("Label", go));
 			HelpMenuButton button = go.AddComponent<HelpMenuButton>();
 			button.isAnd = i == 0;
@@ -487,7 +487,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job13_TutorialSlidesInOnceAndDoneSlidesItBack()
 	{
-		camera();
+		Level.camera();
 		Level.make("GameScores").AddComponent<GameScores>();
 		GameObject shown = tutorial("ANDTutorial", 6);
 		Engine.Run(0.5f);
@@ -526,7 +526,7 @@ public class JobTests : GameTest
 		foreach (bool replay in new[] { false, true })
 		{
 			Engine.Reset();
-			camera();
+			Level.camera();
 			StartTutorial steps = Level.make("StartTutorial").AddComponent<StartTutorial>();
 			steps.gameObject.AddComponent<Animator>();
 			steps.isReplay = replay;

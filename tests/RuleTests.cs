@@ -10,13 +10,13 @@ public class RuleTests : GameTest
 	T circuit<T>(string tag, int inputs) where T : Component
 	{
 		clean();
-		camera();
-		pool();
+		Level.camera();
+		Level.pool();
 		Level.make("GameScores").AddComponent<GameScores>();
 		for (int i = 1; i <= inputs; i++)
 			Level.button("In" + i, i * 2 - 4, -3, Level.wire("Wire" + i, i * 2 - 4, -1.5f));
 		Level.wire("Out", 0, 1);
-		GameObject gate = clickable(typeof(T).Name == "TwoWaySwitch" ? "TwoWaySwitch" : "Gate", 0, 0);
+		GameObject gate = Level.clickable(typeof(T).Name == "TwoWaySwitch" ? "TwoWaySwitch" : "Gate", 0, 0);
 		gate.tag = tag;
 		gate.AddComponent<Animator>();
 		return gate.AddComponent<T>();
@@ -159,8 +159,8 @@ public class RuleTests : GameTest
 		clean();
 		void clickLevelOne()
 		{
-			camera();
-			fader();
+			Level.camera();
+			Level.fader();
 			GameObject button = levelButton();
 			button.GetComponent<LevelSelectButton>().setupButton(new Vector3(0, 0, -1), 1);
 			Engine.Run(0.1f);
@@ -176,8 +176,8 @@ public class RuleTests : GameTest
 	[Fact]
 	public void WiresTakeTheirCurrentIconsFromThePoolAndGiveThemBack()
 	{
-		camera();
-		pool();
+		Level.camera();
+		Level.pool();
 		GameObject wire = Level.wire("Wire", 0, 0);
 		Engine.Run(0.1f);
 		wire.SendMessage("setOn");
