@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's own loop, the host's part: it holds the scene's objects and the
-// prefabs, and plays frames as the engine would (mouse events, Start, Update, coroutine steps, then
+// prefabs, and plays frames as the engine would (Start, mouse events, Update, coroutine steps, then
 // pending destroys and level loads). Scenes are not written: a host (the example, a test) builds
 // the objects a scene holds, in LoadScene, and drives the frames.
 using System;
@@ -49,6 +49,12 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			keyDown = keyNext;
 			keyNext = KeyCode.None;
+			for (MonoBehaviour[] starting = behaviours(false); starting.Length > 0; starting = behaviours(false))
+				foreach (MonoBehaviour behaviour in starting)
+				{
+					behaviour.started = true;
+					run(behaviour, "Start");
+				}
 			if (mouseHeld && !mouseWasHeld)
 			{
 				mouseTarget = BoxCollider2D.at(Camera.main.ScreenToWorldPoint(mousePosition))?.gameObject;
@@ -58,12 +64,6 @@ namespace UnityEngine
 			else if (!mouseHeld && mouseWasHeld && mouseTarget != null)
 				run(mouseTarget, "OnMouseUp");
 			mouseWasHeld = mouseHeld;
-			for (MonoBehaviour[] starting = behaviours(false); starting.Length > 0; starting = behaviours(false))
-				foreach (MonoBehaviour behaviour in starting)
-				{
-					behaviour.started = true;
-					run(behaviour, "Start");
-				}
 			foreach (MonoBehaviour behaviour in behaviours(true))
 				if (Object.alive(behaviour) && behaviour.enabled && behaviour.gameObject.activeInHierarchy)
 					run(behaviour, "Update");
