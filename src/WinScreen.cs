@@ -62,9 +62,13 @@ public class WinScreen : MonoBehaviour {
 		nextButton.SendMessage("buttonStopped");
 	}
 
-	//called by replay: hide the screen and the banner
+	//called by replay: hide the screen, its stars and the banner
 	void stopEnd(){
 		displayed = false;
+		RatingDisplay rating = ratingDisplay.GetComponent<RatingDisplay>();
+		rating.icon1.SendMessage("setDisplay", false);
+		rating.icon2.SendMessage("setDisplay", false);
+		rating.icon3.SendMessage("setDisplay", false);
 		banner.HideBannerView();
 	}
 

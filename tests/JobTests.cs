@@ -69,8 +69,12 @@ public class JobTests : GameTest
 		Assert.Equal(8, find("WinScreen").transform.position.x);
 		Assert.Equal("MOVES: 0", moves());
 		Assert.False(wireOn("WireBUTTON_A"));
+		Engine.Click(find("ButtonA"));
+		Engine.Click(find("ButtonA"));
 		win();
 		Assert.Equal(0, find("WinScreen").transform.position.x);
+		Assert.Equal(2, starsShown());
+		Assert.Equal(3, GameScores.currentLevelScores["Level 1"]);
 		Assert.True(component<BoxCollider2D>("Next").enabled);
 		Engine.Click(find("Next"));
 		Engine.Run(1);
