@@ -79,7 +79,7 @@ public class Menu : MonoBehaviour {
 	//moves the menu towards its start position
 	void moveToStart(){
 		//calc the vector between the parent start position and the destination
-		Vector3 direction = (startPosition - transform.position).normalized;
+		Vector3 direction = (startPosition - new Vector3(0, startPosition.y, startPosition.z)).normalized;
 		//move the parent object there
 		transform.Translate(direction * moveSpeed * Time.deltaTime);
 		//check to see if the child is close enough to the end position
