@@ -54,7 +54,6 @@ public class AlternateLevelRandomizer : MonoBehaviour
 		if (endReached) {
 			if (solutionFound) {
 				gateManager.setupGateHash ();
-				startFade = true;
 				string stringToSet = string.Empty;
 				// Half the time it uses the first unsolved combination found (all zeros),
 				// otherwise any unsolved one recorded before the first solution.
@@ -71,6 +70,8 @@ public class AlternateLevelRandomizer : MonoBehaviour
 				// loads another level.
 				if(endSign.GetComponent<EndSign>().isCompleted()){
 					loadRandomLevel();
+				} else {
+					startFade = true;
 				}
 				endSign.SendMessage ("unlockSign");
 			} else {
@@ -330,9 +331,8 @@ public class AlternateLevelRandomizer : MonoBehaviour
 					}
 				}
 				
-				// Switches are added to excludedGates once they are resolved, but they do not set
-				// changesMade. A gate fed only through a switch is still reached, because the
-				// switch runs before the check that ends the loop.
+				// Switches are added to excludedGates once they are resolved, and count as a
+				// change, so a gate fed through a switch is reached in the next pass.
 				foreach (GameObject gate in allSwitches) {
 					string input1 = getValueForSwitch (gate, "Input");
 					if (!excludedGates.Contains (gate) && currentCheck.ContainsKey (input1)) {
@@ -356,6 +356,7 @@ public class AlternateLevelRandomizer : MonoBehaviour
 							currentCheck [output2] = false;
 						}
 						excludedGates.Add (gate);
+						changesMade = true;
 					}
 				}
 				

@@ -58,6 +58,20 @@ public abstract class GameTest
 		Engine.Frame(1f / 60);
 	}
 
+	// a switch fed by button A's wire, its outputs SwitchOut1 and SwitchOut2
+	protected static TwoWaySwitch switchOnWireA()
+	{
+		GameObject flip = Level.clickable("TwoWaySwitch", 2.5f, -1.5f);
+		flip.tag = "InputButton";
+		flip.AddComponent<Animator>();
+		flip.AddComponent<AudioSource>();
+		TwoWaySwitch twoWay = flip.AddComponent<TwoWaySwitch>();
+		twoWay.input = find("WireBUTTON_A");
+		twoWay.outputOne = Level.wire("SwitchOut1", 2, 0);
+		twoWay.outputTwo = Level.wire("SwitchOut2", 3, 0);
+		return twoWay;
+	}
+
 	protected static bool wireOn(string name) => component<Wire>(name).isOn;
 
 	protected static string moves() => component<TextMesh>("MovesText").text;

@@ -21,17 +21,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job05_PressesAndSwitchFlipsPropagateCountAndSave()
 	{
-		level("Level1", () =>
-		{
-			GameObject flip = Level.clickable("TwoWaySwitch", 2.5f, -1.5f);
-			flip.tag = "InputButton";
-			flip.AddComponent<Animator>();
-			flip.AddComponent<AudioSource>();
-			TwoWaySwitch twoWay = flip.AddComponent<TwoWaySwitch>();
-			twoWay.input = find("WireBUTTON_A");
-			twoWay.outputOne = Level.wire("SwitchOut1", 2, 0);
-			twoWay.outputTwo = Level.wire("SwitchOut2", 3, 0);
-		});
+		level("Level1", () => switchOnWireA());
 		Engine.Click(find("ButtonA"));
 		Assert.True(wireOn("WireBUTTON_A"));
 		Assert.NotEmpty(find("WireBUTTON_A").GetComponentsInChildren<CurrentIcon>());
@@ -125,7 +115,8 @@ public class JobTests : GameTest
 		prefab<AlternateLevelRandomizer>("AlternateLevelRandomizer", "Untagged");
 		PlayerPrefs.SetString("LevelType", "Endless");
 		UnityEngine.Random.seed = 3;
-		level("Level20");
+		// the gate waits on the switch's first output instead of button A's wire
+		level("Level20", () => component<ANDGate>("ANDGate").inputOne = switchOnWireA().outputOne);
 		Assert.Equal(1, component<SpriteRenderer>("FadeOverlay").material.color.a);
 		Engine.Run(10);
 		GameObject[] gates = GameObject.FindGameObjectsWithTag("Gate");
@@ -136,7 +127,7 @@ public class JobTests : GameTest
 		Assert.NotEmpty(off);
 		Assert.False(EndSign.isOn);
 		LevelManager manager = component<LevelManager>("LevelManager");
-		Assert.Equal((off.Length + 3, off.Length + 7), (manager.threeStarMoves, manager.twoStarMoves));
+		Assert.Equal((off.Length + 4, off.Length + 8), (manager.threeStarMoves, manager.twoStarMoves));
 		string endless = loads.Last();
 		foreach (GameObject button in off)
 			Engine.Click(button);
