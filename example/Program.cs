@@ -182,20 +182,26 @@ public static class Level
 
 	static string onOff(bool on) => on ? "on" : "off";
 
+	// how many of the win screen's stars are lit
+	public static int stars()
+	{
+		int stars = 0;
+		for (int i = 1; i <= 3; i++)
+			stars += GameObject.Find("Star" + i).GetComponent<Animator>().GetBool("on") ? 1 : 0;
+		return stars;
+	}
+
 	// what the scene shows, on one line
 	public static string Describe()
 	{
 		string line = Application.loadedLevelName + " |";
 		foreach (string name in new[] { "WireBUTTON_A", "WireBUTTON_B", "OutputWire" })
 			line += " " + name + " " + onOff(GameObject.Find(name).GetComponent<Wire>().isOn);
-		int stars = 0;
-		for (int i = 1; i <= 3; i++)
-			stars += GameObject.Find("Star" + i).GetComponent<Animator>().GetBool("on") ? 1 : 0;
 		object saved = GameScores.currentLevelScores[LevelIndex.getCurrentLevelName()];
 		BannerClient banner = BannerClient.latest;
 		string bannerState = banner == null ? "none" : banner.destroyed ? "destroyed" : banner.shown ? "shown" : "hidden";
 		return line + " | " + GameObject.Find("MovesText").GetComponent<TextMesh>().text + " | end sign " + onOff(EndSign.isOn)
-			+ " | stars " + stars + " | saved " + (saved ?? "none") + " | banner " + bannerState;
+			+ " | stars " + stars() + " | saved " + (saved ?? "none") + " | banner " + bannerState;
 	}
 }
 

@@ -76,14 +76,6 @@ public abstract class GameTest
 
 	protected static string moves() => component<TextMesh>("MovesText").text;
 
-	protected static int starsShown()
-	{
-		int stars = 0;
-		for (int i = 1; i <= 3; i++)
-			stars += component<Animator>("Star" + i).GetBool("on") ? 1 : 0;
-		return stars;
-	}
-
 	// a level select button with its number label and three rating icons
 	protected static GameObject levelButton()
 	{

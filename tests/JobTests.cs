@@ -51,7 +51,7 @@ public class JobTests : GameTest
 		Engine.Click(find("ButtonA"));
 		Assert.Equal("MOVES: 2", moves());
 		Assert.Equal(0, find("WinScreen").transform.position.x);
-		Assert.Equal(3, starsShown());
+		Assert.Equal(3, Level.stars());
 		Assert.Equal(3, GameScores.currentLevelScores["Level 1"]);
 		Assert.True(component<BoxCollider2D>("Next").enabled);
 		Engine.Click(find("Replay"));
@@ -63,7 +63,7 @@ public class JobTests : GameTest
 		Engine.Click(find("ButtonA"));
 		win();
 		Assert.Equal(0, find("WinScreen").transform.position.x);
-		Assert.Equal(2, starsShown());
+		Assert.Equal(2, Level.stars());
 		Assert.Equal(3, GameScores.currentLevelScores["Level 1"]);
 		Assert.True(component<BoxCollider2D>("Next").enabled);
 		Engine.Click(find("Next"));

@@ -124,9 +124,9 @@ public class RuleTests : GameTest
 		Assert.Equal(1, rate(5));
 		Assert.Equal(2, rate(4));
 		Engine.Run(1.6f);
-		Assert.Equal(1, starsShown());
+		Assert.Equal(1, Level.stars());
 		Engine.Run(1.5f);
-		Assert.Equal(2, starsShown());
+		Assert.Equal(2, Level.stars());
 		Assert.Equal(3, rate(2));
 		Assert.Equal(3, rate(5));
 		GameScores.currentLevelScores.Clear();
