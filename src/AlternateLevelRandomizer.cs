@@ -249,6 +249,12 @@ public class AlternateLevelRandomizer : MonoBehaviour
 						buttonWires.Remove (input2);
 						buttonWires.Add (output);
 						wireAssocations [output] = gate;
+						// The pair's buttons move to the end too, so allInputs keeps the digit order.
+						foreach (GameObject wire in new GameObject[] { input1, input2 }) {
+							GameObject button = allInputs.Find (b => b.GetComponent<PowerButton> ().outputArray [0] == wire);
+							allInputs.Remove (button);
+							allInputs.Add (button);
+						}
 					}
 				}
 			}

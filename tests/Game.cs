@@ -58,6 +58,19 @@ public abstract class GameTest
 		Engine.Frame(1f / 60);
 	}
 
+	// the gate and randomizer prefabs an endless level draws on, and the endless level type
+	protected static void endlessPrefabs()
+	{
+		prefab<NANDGate>("NANDGate", "Gate");
+		prefab<NORGate>("NORGate", "Gate");
+		prefab<XNORGate>("XNORGate", "Gate");
+		prefab<ORGate>("ORGate", "Gate");
+		prefab<ANDGate>("ANDGate", "Gate");
+		prefab<XORGate>("XORGate", "Gate");
+		prefab<AlternateLevelRandomizer>("AlternateLevelRandomizer", "Untagged");
+		PlayerPrefs.SetString("LevelType", "Endless");
+	}
+
 	// a switch fed by button A's wire, its outputs SwitchOut1 and SwitchOut2
 	protected static TwoWaySwitch switchOnWireA()
 	{

@@ -106,14 +106,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job08_EndlessLevelIsRandomisedSolvableAndBanked()
 	{
-		prefab<NANDGate>("NANDGate", "Gate");
-		prefab<NORGate>("NORGate", "Gate");
-		prefab<XNORGate>("XNORGate", "Gate");
-		prefab<ORGate>("ORGate", "Gate");
-		prefab<ANDGate>("ANDGate", "Gate");
-		prefab<XORGate>("XORGate", "Gate");
-		prefab<AlternateLevelRandomizer>("AlternateLevelRandomizer", "Untagged");
-		PlayerPrefs.SetString("LevelType", "Endless");
+		endlessPrefabs();
 		UnityEngine.Random.seed = 3;
 		// the gate waits on the switch's first output instead of button A's wire
 		level("Level20", () => component<ANDGate>("ANDGate").inputOne = switchOnWireA().outputOne);

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using UnityEngine;
 using Xunit;
@@ -84,6 +86,50 @@ public class RuleTests : GameTest
 		Engine.Run(0.5f);
 		Engine.Click(find("In1"));
 		Assert.False(wireOn("Out2") || wireOn("Out"));
+	}
+
+	[Fact]
+	public void EndlessStartWithCollapsedPairsLandsOnTheButtonsOfItsDigits()
+	{
+		// an OR gate from the wires in1 and in2 to the wire out
+		void or(string in1, string in2, GameObject output)
+		{
+			GameObject gate = Level.make("ORGate");
+			gate.tag = "Gate";
+			ORGate or = gate.AddComponent<ORGate>();
+			or.inputOne = find(in1);
+			or.inputTwo = find(in2);
+			or.output = output;
+		}
+		endlessPrefabs();
+		UnityEngine.Random.seed = 5;
+		// eight buttons: the pairs A/B, E/F and G/H each collapse into one digit, A/B first
+		level("Level20", () =>
+		{
+			foreach (char c in "CDEFGH")
+				Level.button("Button" + c, c - 'A', -3, Level.wire("WireBUTTON_" + c, c - 'A', -1.5f));
+			component<ANDGate>("ANDGate").output = Level.wire("W1", 0, 0);
+			or("W1", "WireBUTTON_C", Level.wire("W2", 0, 0));
+			or("W2", "WireBUTTON_D", Level.wire("W3", 0, 0));
+			or("WireBUTTON_E", "WireBUTTON_F", Level.wire("W4", 0, 0));
+			or("WireBUTTON_G", "WireBUTTON_H", Level.wire("W5", 0, 0));
+			or("W4", "W5", Level.wire("W6", 0, 0));
+			or("W3", "W6", find("OutputWire"));
+		});
+		Engine.Run(10);
+		Assert.Equal(new[] { "Level20" }, loads);
+		// the search's digits C, D, W1, W4, W5 expand to these buttons
+		GameObject[] buttons = "CDABEFGH".Select(c => find("Button" + c)).ToArray();
+		AlternateLevelRandomizer randomizer = find("AlternateLevelRandomizer(Clone)").GetComponent<AlternateLevelRandomizer>();
+		string field(string name) => (string)typeof(AlternateLevelRandomizer).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(randomizer);
+		string start = field("finalInputs"), solution = field("solution");
+		Assert.Equal(start, string.Concat(buttons.Select(button => button.GetComponent<PowerButton>().isOn ? "1" : "0")));
+		Assert.False(EndSign.isOn);
+		for (int i = 0; i < buttons.Length; i++)
+			if (start[i] != solution[i])
+				Engine.Click(buttons[i]);
+		Engine.Run(4);
+		Assert.Equal(3, GameScores.currentLevelScores["Endless Mode"]);
 	}
 
 	[Fact]
