@@ -16,7 +16,7 @@ public class AllMenuController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-
+		startPosition = transform.position;
 	}
 	
 	// Update is called once per frame

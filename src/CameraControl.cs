@@ -71,7 +71,7 @@ public class CameraControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetMouseButton(0))
+        if (Input.GetMouseButton(0) && !this.isMoving)
         {
             if (!isSwiping)
             {
@@ -94,8 +94,8 @@ public class CameraControl : MonoBehaviour
         }
         else
         {
-            // Release runs every frame the button is up; the holder eases back to rest even with
-            // no drag.
+            // Release runs every frame the button is up, and while a snap is moving, so a press
+            // waits for the snap to end; the holder eases back to rest even with no drag.
             float totalDifference = this.levelButtonHolder.transform.position.x - this.buttonHolderStartPosition.x;
             if (!this.isMoving)
             {

@@ -140,7 +140,16 @@ public class GameScores : MonoBehaviour {
 			// checked.
 			bf.Binder = new SaveDataBinder();
 			FileStream file = File.Open(Application.persistentDataPath + dataFileName, FileMode.Open);
-			ScoreData scoreData = (ScoreData) bf.Deserialize(file);
+			ScoreData scoreData;
+			// A refused file is closed too, so later saves can still write it.
+			try
+			{
+				scoreData = (ScoreData) bf.Deserialize(file);
+			}
+			finally
+			{
+				file.Close();
+			}
 			currentLevelScores = scoreData.levelScores;
 			totalEndlessScore = scoreData.totalEndlessScore;
 			endlessLevelsComplete = scoreData.endlessLevelsComplete;
@@ -155,7 +164,6 @@ public class GameScores : MonoBehaviour {
 				tutorialsViewed["TEMP"]=false;
 			}
 			currentButtons = scoreData.buttonsPushed;
-			file.Close();
 		}
 	}
 

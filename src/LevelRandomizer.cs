@@ -200,7 +200,7 @@ public class LevelRandomizer : MonoBehaviour
 				iter++;
 				// The counter is checked after the roll, so up to seven rolls can happen before
 				// the check gives up with inputsFound false.
-				if (iter > 6) {
+				if (iter > 6 && instantWin) {
 					inputsFound = false;
 					inputCheckComplete = true;
 				}
@@ -284,11 +284,11 @@ public class LevelRandomizer : MonoBehaviour
 							wireTable [twoSw.outputOne.name] = false;
 							wireTable [twoSw.outputTwo.name] = false;
 						}
+						// A switch is removed once its input is known, so it is resolved only once and
+						// an unknown one waits for a later pass.
+						switchesWithoutStart.Remove (sw);
+						break;
 					}
-					// The first switch in the list is removed whether or not its input was known
-					// yet, so a switch is considered only once.
-					switchesWithoutStart.Remove (sw);
-					break;
 				}
 
 			}
@@ -355,7 +355,7 @@ public class LevelRandomizer : MonoBehaviour
 
 	public void check ()
 	{
-		checkForSolution ();
+		StartCoroutine (checkForSolution ());
 	}
 
 	public static void loadRandomLevel ()
@@ -740,7 +740,7 @@ public class LevelRandomizer : MonoBehaviour
                             newSolution = generateNewSolutionsForSwitch(gate, currentSolution, (bool)currentSolution[currentWire], true, true);
 
                         }
-                        else
+                        else if (getValueForSwitch(gate, "Output2").Equals(currentWire))
                         {
                             newSolution = generateNewSolutionsForSwitch(gate, currentSolution, (bool)currentSolution[currentWire], false, true);
                         }

@@ -149,18 +149,17 @@ public class MainMenuButton : MonoBehaviour {
 		TextMesh textmesh = line1.GetComponent<TextMesh>();
 		//draw referenes to the colors as to not get them changed...
 		Color bgColor = renderer.color;
-		// Each colour is read before either is replaced, so the new text colour takes the
-		// background RGB and the new background takes the text RGB, with only alpha set.
+		// Each keeps its own RGB; only the alpha is set.
 		Color txtColor = textmesh.color;
 		//check to see whether the level 135 has been completed
 		if(GameScores.currentLevelScores.ContainsKey("Level 135") || endlessOverride){
 			//activate the collider
 			collider.enabled = true;
 			//set the font color to have alpha 1
-			textmesh.color = new Color(bgColor.r, bgColor.g, bgColor.b, 1.0f);
+			textmesh.color = new Color(txtColor.r, txtColor.g, txtColor.b, 1.0f);
 			// Unlocked means fully opaque (alpha 1) with the collider on, so the button can be
 			// clicked.
-			renderer.color = new Color(txtColor.r, txtColor.g, txtColor.b, 1.0f);
+			renderer.color = new Color(bgColor.r, bgColor.g, bgColor.b, 1.0f);
 			//deactivate the message
 			lockObject.SetActive(false);
 		}
@@ -170,10 +169,10 @@ public class MainMenuButton : MonoBehaviour {
 			//activate the line 2 message
 			lockObject.SetActive(true);
 			//alter the sprite color to translucent
-			textmesh.color = new Color(bgColor.r, bgColor.g, bgColor.b, 0.6f);
+			textmesh.color = new Color(txtColor.r, txtColor.g, txtColor.b, 0.6f);
 			// Locked means alpha 0.6 with the collider off, so clicks never reach OnMouseUp and
 			// the lock message shows instead.
-			renderer.color = new Color(txtColor.r, txtColor.g, txtColor.b, 0.6f);
+			renderer.color = new Color(bgColor.r, bgColor.g, bgColor.b, 0.6f);
 		}
 	}
 

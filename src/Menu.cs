@@ -48,15 +48,15 @@ public class Menu : MonoBehaviour {
 	//every frame, check if the menu should be changing positions
 	void Update () {
 		//if the menu is supposed to be moving towards an activated position and the position is not yet active
-		if(menuActive  && !menuInPosition){
+		if(menuActive  && transform.position.x < 0){
 			// The slide target lies at x = 0, and the arrival test checks x >= 0, so this only
 			// works when the menu starts at a negative x.
 			moveToPosition();
 		}
-		//if the menu is supposed to be moving back to the deactivate position and the menu is still in position
-		else if( !menuActive && menuInPosition){
-			// Each branch ends by setting menuInPosition, so an activate or deactivate message
-			// sent mid-slide reverses the move from where it stands.
+		//if the menu is supposed to be moving back to the deactivate position and the menu is not back at its start yet
+		else if( !menuActive && transform.position.x > startPosition.x){
+			// Both tests read the position, so an activate or deactivate message sent mid-slide
+			// reverses the move from where it stands.
 			moveToStart();
 		}
 	}
@@ -99,8 +99,7 @@ public class Menu : MonoBehaviour {
 
 	//deactivates the menu
 	void deactivateMenu(){
-		// The menu slides back only while menuInPosition is true; before it has fully arrived it
-		// keeps sliding in.
+		// The move itself happens in Update, from wherever the menu stands.
 		menuActive = false;
 	}
 

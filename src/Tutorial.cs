@@ -40,6 +40,7 @@ public class Tutorial : MonoBehaviour {
 		// In endless mode tutorials are removed unless opened from the help menu.
 		if(PlayerPrefs.HasKey("LevelType") && PlayerPrefs.GetString("LevelType").Equals("Endless") && !isHelpMenu) {
 			Destroy(transform.parent.gameObject);
+			return;
 		}
 
 		if(GameScores.scores.tutorialsViewed == null) {

@@ -64,8 +64,8 @@ public class Wire : BasePoweredCompontent
 
         try
         {
-            // Wires without StartPoint or EndPoint children keep startPoint null and are shown by
-            // sprite only; the catch drops the exception.
+            // Wires without StartPoint or EndPoint children show no current icons, only their
+            // sprite; the catch drops the exception.
             this.startPoint = this.transform.FindChild("StartPoint").gameObject;
             this.endPoint = this.transform.FindChild("EndPoint").gameObject;
         }
@@ -130,9 +130,8 @@ public class Wire : BasePoweredCompontent
     /// </summary>
     private void setupCurrentAnimation()
     {
-        // startPoint set implies endPoint was found too, since the earlier lookup stops on the
-        // first failure.
-        if (this.startPoint != null)
+        // Icons run only on a wire with both a StartPoint and an EndPoint.
+        if (this.startPoint != null && this.endPoint != null)
         {
             Vector3 startPosition = this.startPoint.transform.position;
             Vector3 endPosition = this.endPoint.transform.position;

@@ -93,6 +93,16 @@ public class JobTests : GameTest
 		Assert.Equal("MOVES: 0", moves());
 		Assert.False(wireOn("WireBUTTON_A"));
 		Assert.Equal(-8, find("PauseMenu").transform.position.x);
+		// a press while the menu slides turns it back
+		Engine.Click(find("Menu"));
+		Engine.Run(0.2f);
+		Engine.Click(find("Resume"));
+		Engine.Run(1);
+		Assert.Equal(-8, find("PauseMenu").transform.position.x);
+		Engine.Click(find("Menu"));
+		Engine.Run(1);
+		Engine.Click(find("Resume"));
+		Engine.Run(0.2f);
 		Engine.Click(find("Menu"));
 		Engine.Run(1);
 		Assert.Equal(0, find("PauseMenu").transform.position.x);
@@ -157,7 +167,7 @@ public class JobTests : GameTest
 		Level.make("GameScores").AddComponent<GameScores>();
 		FaderControl fade = Level.fader();
 		Level.pool();
-		GameObject controller = Level.make("AllMenus");
+		GameObject controller = Level.make("AllMenus", 0, 0.5f);
 		AllMenuController menus = controller.AddComponent<AllMenuController>();
 		menus.mainMenu = Level.make("Main", 0, 0, controller);
 		menus.classicMenu = Level.make("ClassicMenu", 8.5f, 0, controller);
@@ -176,7 +186,7 @@ public class JobTests : GameTest
 			GameObject go = Level.clickable(names[i], i % 2 * 2 - 1, 1 - i / 2);
 			if (names[i] == "Endless")
 			{
-				Level.text("Line1", go);
+				Level.text("Line1", go).GetComponent<TextMesh>().color = new Color(0, 0, 0, 1);
 				Level.make("LockDescription", 0, 0, go);
 			}
 			MainMenuButton button = go.AddComponent<MainMenuButton>();
@@ -204,9 +214,10 @@ public class JobTests : GameTest
 		Assert.NotEmpty(find("MenuWire1").GetComponentsInChildren<CurrentIcon>());
 		Assert.False(component<BoxCollider2D>("Endless").enabled);
 		Assert.NotNull(find("LockDescription"));
+		Assert.Equal(new Color(0, 0, 0, 0.6f), component<TextMesh>("Line1").color);
 		Engine.Click(find("Classic"));
 		Engine.Run(1.6f);
-		Assert.Equal(-8.5f, find("AllMenus").transform.position.x);
+		Assert.Equal((-8.5f, 0.5f), (find("AllMenus").transform.position.x, find("AllMenus").transform.position.y));
 		Assert.True(wireOn("ClassicWire1"));
 		Engine.Click(find("Back"));
 		Engine.Run(1);
@@ -285,8 +296,13 @@ public class JobTests : GameTest
 		Engine.Mouse(true, Camera.main.WorldToScreenPoint(new Vector3(-1, -3.5f, 0)));
 		Engine.Run(0.1f);
 		Engine.Mouse(false, start);
+		Engine.Run(0.1f);
+		// pressed again while the page still snaps
+		Engine.Mouse(true, Camera.main.WorldToScreenPoint(new Vector3(0, -3.5f, 0)));
 		Engine.Run(1);
 		Assert.Equal(-6.4f, holder.transform.position.x, 3);
+		Engine.Mouse(false, start);
+		Engine.Run(0.1f);
 		Assert.True(pages.paginationIcons[1].GetComponent<Animator>().GetBool("isOn"));
 		Assert.False(pages.paginationIcons[0].GetComponent<Animator>().GetBool("isOn"));
 		Engine.Mouse(true, start);
@@ -508,6 +524,7 @@ public class JobTests : GameTest
 		shown = tutorial("ORTutorial", 6);
 		Engine.Run(0.1f);
 		Assert.False(shown);
+		Assert.False(GameScores.scores.tutorialsViewed.ContainsKey("ORTutorial"));
 	}
 
 	[Fact]
