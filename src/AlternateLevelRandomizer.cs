@@ -291,7 +291,7 @@ public class AlternateLevelRandomizer : MonoBehaviour
 		// 2 switches give 128 combinations before the search gives up.
 		int solutionNum = 1;
 		int count = buttonWires.Count + allSwitches.Count;
-		int num = (int)Mathf.Pow ((float)2.0, (float)count);
+		int num = (int)Mathf.Pow (2f, count);
 		int iteration = 0;
 		// Each pass simulates one combination. Button digits come first, then switch digits.
 		while (!endReached) {

@@ -113,7 +113,7 @@ public class FaderControl : MonoBehaviour {
 			ArrayList objToFade = new ArrayList();
 			foreach(Component component in spriteRendererObj){
 				if(component != null){
-					objToFade.Add((SpriteRenderer)component);
+					objToFade.Add(component);
 				}
 			}
 			ArrayList textComp = new ArrayList();
@@ -122,7 +122,7 @@ public class FaderControl : MonoBehaviour {
 			} catch (System.Exception){}
 			foreach(Component component in textComp){
 				if(component != null){
-					objToFade.Add((TextMesh)component);
+					objToFade.Add(component);
 				}
 			}
 			rendererList.Add(objToFade);

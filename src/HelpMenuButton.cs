@@ -76,8 +76,8 @@ public class HelpMenuButton : MonoBehaviour {
 		// on this object.
 		label = transform.FindChild("Label").gameObject;
 		shadow = label.transform.FindChild("Shadow").gameObject;
-		labelMesh = (TextMesh)label.GetComponent<TextMesh>();
-		shadowMesh = (TextMesh) shadow.GetComponent<TextMesh>();
+		labelMesh = label.GetComponent<TextMesh>();
+		shadowMesh = shadow.GetComponent<TextMesh>();
 		buttonCollider =gameObject.GetComponent<BoxCollider2D>();
 	}
 

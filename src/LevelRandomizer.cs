@@ -558,7 +558,7 @@ public class LevelRandomizer : MonoBehaviour
                             // explicitly.
                             if (switchWireTable.ContainsKey(currentSolution.GetHashCode()))
                             {
-                                switchWireTable[newSolution.GetHashCode()] = (Hashtable)switchWireTable[currentSolution.GetHashCode()];
+                                switchWireTable[newSolution.GetHashCode()] = switchWireTable[currentSolution.GetHashCode()];
                             }
                         }
                     }

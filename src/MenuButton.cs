@@ -37,7 +37,7 @@ public class MenuButton : MonoBehaviour {
 		int newX = xPixelLength + Mathf.RoundToInt(Screen.width* .02f);
 		// Screen y grows upward, so top-left means pixelHeight minus the half-height minus the
 		// margin.
-		int newY = (int)Camera.main.pixelHeight - yPixelLength- Mathf.RoundToInt(Screen.width* .02f);
+		int newY = Camera.main.pixelHeight - yPixelLength- Mathf.RoundToInt(Screen.width* .02f);
 		//convert this back into world units and set it
 		Vector3 screenPoint = Camera.main.ScreenToWorldPoint(new Vector3(newX, newY, 6));
 		//set the object's position

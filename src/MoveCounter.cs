@@ -46,7 +46,7 @@ public class MoveCounter : MonoBehaviour {
 		int newX = Mathf.RoundToInt(Camera.main.pixelWidth/2);
 		// The counter is centred horizontally and sits a half-height below the top edge, with no
 		// extra margin.
-		int newY = (int)Camera.main.pixelHeight - halfPixelLength;
+		int newY = Camera.main.pixelHeight - halfPixelLength;
 		//convert this back into world units and set it
 		Vector3 screenPoint = Camera.main.ScreenToWorldPoint(new Vector3(newX, newY, 6));
 		//set the object's position

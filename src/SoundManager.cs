@@ -72,7 +72,7 @@ public class SoundManager : MonoBehaviour {
 		//get the x,y coordinates of where we want the new location to be
 		int newX = Mathf.RoundToInt(Screen.width * .98f) - xPixelLength;
 		// The top margin is also taken from screen width, matching the corner buttons.
-		int newY = (int)Camera.main.pixelHeight - yPixelLength - Mathf.RoundToInt(Screen.width * .02f);
+		int newY = Camera.main.pixelHeight - yPixelLength - Mathf.RoundToInt(Screen.width * .02f);
 		//convert this back into world units and set it
 		Vector3 screenPoint = Camera.main.ScreenToWorldPoint(new Vector3(newX, newY, 6));
 		//set the object's position
