@@ -10,9 +10,8 @@ public class EventManager {
 		//if nobody has registered for this event yet, add it
 		if(!eventMapping.ContainsKey(type))
 		{
-			EventCallback newCallback = eventDelegate;
 			// Callbacks chain as a multicast delegate per type and run in registration order.
-			eventMapping.Add(type, newCallback);
+			eventMapping.Add(type, eventDelegate);
 		}
 		else //add register delegate to store mapping of event type to delegate
 		{

@@ -88,8 +88,7 @@ public class LevelRandomizer : MonoBehaviour
 		}
 		// The count left by the previous attempt. A value of 1 or more narrows the next random
 		// pick to the quicker range.
-		int temp = PlayerPrefs.GetInt ("NumFailures");
-		numFailures = temp;
+		numFailures = PlayerPrefs.GetInt ("NumFailures");
 	}
 
 	// Update is called once per frame

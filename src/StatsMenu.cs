@@ -48,8 +48,8 @@ public class StatsMenu : MonoBehaviour {
 	void setupLabels() {
 		// Counts come from static GameScores fields; Load in Start must run first or these show
 		// stale values.
-		buttonPushMesh.text = string.Empty + GameScores.currentButtons.ToString();
-		switchMesh.text = string.Empty + GameScores.currentSwitches.ToString();
+		buttonPushMesh.text = GameScores.currentButtons.ToString();
+		switchMesh.text = GameScores.currentSwitches.ToString();
 	}
 	
 	void setupLevels() {
@@ -66,11 +66,11 @@ public class StatsMenu : MonoBehaviour {
 				totalScore += (int) scoresHash[levelString];
 			}
 		}
-		classicLevelsMesh.text = string.Empty + completeLevels.ToString() + " / 135";
+		classicLevelsMesh.text = completeLevels.ToString() + " / 135";
 		// The 405 maximum equals 135 levels times 3 points each.
-		classicScoreMesh.text = string.Empty + totalScore.ToString() + " / 405";
-		endlessLevelMesh.text = string.Empty + GameScores.scores.endlessLevelsComplete.ToString();
-		endlessScoreMesh.text = string.Empty + GameScores.totalEndlessScore.ToString();
+		classicScoreMesh.text = totalScore.ToString() + " / 405";
+		endlessLevelMesh.text = GameScores.scores.endlessLevelsComplete.ToString();
+		endlessScoreMesh.text = GameScores.totalEndlessScore.ToString();
 	}
 	
 }
