@@ -52,7 +52,7 @@ public class LevelIndex : MonoBehaviour {
 
 		// Finishing the last numbered scene (index 134) goes to the completion scene instead of
 		// another level.
-		if(nextIndex ==135)
+		if(nextIndex ==numLevels)
 		{
 			lvlManager.SendMessage("restart");
 			Application.LoadLevel("ClassicComplete");
