@@ -297,7 +297,7 @@ public class AlternateLevelRandomizer : MonoBehaviour
 		while (!endReached) {
 			Hashtable currentCheck = new Hashtable ();
 			int i = 0;
-			foreach (GameObject button in buttonWires) {
+			foreach (GameObject wire in buttonWires) {
 				if (currentSolution [i].ToString ().Equals ("0")) {
 					currentCheck [buttonWires [i].name] = false;
 				} else {
@@ -339,13 +339,13 @@ public class AlternateLevelRandomizer : MonoBehaviour
 				
 				// Switches are added to excludedGates once they are resolved, and count as a
 				// change, so a gate fed through a switch is reached in the next pass.
-				foreach (GameObject gate in allSwitches) {
-					string input1 = getValueForSwitch (gate, "Input");
-					if (!excludedGates.Contains (gate) && currentCheck.ContainsKey (input1)) {
-						bool posRight = (bool)switchLocations [gate.GetHashCode ()];
+				foreach (GameObject sw in allSwitches) {
+					string input1 = getValueForSwitch (sw, "Input");
+					if (!excludedGates.Contains (sw) && currentCheck.ContainsKey (input1)) {
+						bool posRight = (bool)switchLocations [sw.GetHashCode ()];
 						bool inputVal = (bool)currentCheck [input1];
-						string output1 = getValueForSwitch (gate, "Output1");
-						string output2 = getValueForSwitch (gate, "Output2");
+						string output1 = getValueForSwitch (sw, "Output1");
+						string output2 = getValueForSwitch (sw, "Output2");
 						// A powered switch sends true to the side it points at, either Output1
 						// (left) or Output2 (right). An unpowered switch drives both outputs
 						// false.
@@ -361,7 +361,7 @@ public class AlternateLevelRandomizer : MonoBehaviour
 							currentCheck [output1] = false;
 							currentCheck [output2] = false;
 						}
-						excludedGates.Add (gate);
+						excludedGates.Add (sw);
 						changesMade = true;
 					}
 				}
@@ -460,9 +460,9 @@ public class AlternateLevelRandomizer : MonoBehaviour
 		return false;
 	}
 	
-	private void printSingleSolution (Hashtable ho)
+	private void printSingleSolution (Hashtable singleSolution)
 	{
-		foreach (string key in ho.Keys) {
+		foreach (string key in singleSolution.Keys) {
 		}
 	}
 	
@@ -647,9 +647,9 @@ public class AlternateLevelRandomizer : MonoBehaviour
 			if (i >= buttonWires.Count) {
 				newString += inputString [i].ToString ();
 			} else {
-				GameObject button = buttonWires [i];
-				if (!button.name.Contains ("BUTTON")) {
-					GameObject gate = (GameObject)wireAssocations [button];
+				GameObject wire = buttonWires [i];
+				if (!wire.name.Contains ("BUTTON")) {
+					GameObject gate = (GameObject)wireAssocations [wire];
 					string stringsToAdd = getValueStringForGate (gate, inputString [i].ToString ());
 					newString += stringsToAdd;
 				} else {

@@ -52,12 +52,12 @@ public class GateManager : MonoBehaviour {
 			//make a next temp list
 			List<GameObject> tempList = new List<GameObject>();
 			//loop through the components in the first list
-			foreach(GameObject nextGate in nextArray)
+			foreach(GameObject nextWire in nextArray)
 			{
 				//check to make sure this object is in the gate hash (optimize)
-				if(gateHash.ContainsKey(nextGate.GetHashCode())){
+				if(gateHash.ContainsKey(nextWire.GetHashCode())){
 					//get the list of outputs from this gate
-					List<GameObject> outputList = (List<GameObject>)gateHash[nextGate.GetHashCode()];
+					List<GameObject> outputList = (List<GameObject>)gateHash[nextWire.GetHashCode()];
 					//for each one...update its state (add its outputs onto temp list)
 					foreach(GameObject gate in outputList){
 						//get reference to the gate object

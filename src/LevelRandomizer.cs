@@ -255,12 +255,12 @@ public class LevelRandomizer : MonoBehaviour
 		// enumerating it throws.
 		while (!endReached) {
 			foreach (GameObject go in allTransformWithoutStart) {
-				string output1 = getValueForGate (go, "Input1");
-				string output2 = getValueForGate (go, "Input2");
+				string input1 = getValueForGate (go, "Input1");
+				string input2 = getValueForGate (go, "Input2");
 				// A gate is evaluated only once both of its input wires have values. For an
 				// inverter, getValueForGate returns the same wire for Input1 and Input2.
-				if (wireTable.ContainsKey (output1) && wireTable.ContainsKey (output2)) {
-					ArrayList results = checkGateForResult (go, wireTable, output1, output2);
+				if (wireTable.ContainsKey (input1) && wireTable.ContainsKey (input2)) {
+					ArrayList results = checkGateForResult (go, wireTable, input1, input2);
 					wireTable [(string)results [0]] = (bool)results [1];
 					allTransformWithoutStart.Remove (go);
 					break;
@@ -269,12 +269,12 @@ public class LevelRandomizer : MonoBehaviour
 
 			foreach (GameObject sw in switchesWithoutStart) {
 				if (sw.name.Contains ("Switch")) {
-					string output = getValueForSwitch (sw, "Input");
+					string input = getValueForSwitch (sw, "Input");
 
-					if (wireTable.ContainsKey (output)) {
+					if (wireTable.ContainsKey (input)) {
 						// An on input sends the signal to outputOne only. An off input leaves both
 						// outputs off.
-						if ((bool)wireTable [output]) {
+						if ((bool)wireTable [input]) {
 							TwoWaySwitch twoSw = sw.GetComponent<TwoWaySwitch> ();
 							wireTable [twoSw.outputOne.name] = true;
 							wireTable [twoSw.outputTwo.name] = false;
@@ -613,9 +613,9 @@ public class LevelRandomizer : MonoBehaviour
 		}
 	}
 
-	void printSingleSolution (Hashtable ho)
+	void printSingleSolution (Hashtable singleSolution)
 	{
-		foreach (string wire in ho.Keys) {
+		foreach (string wire in singleSolution.Keys) {
 		}
 	}
 
@@ -716,32 +716,32 @@ public class LevelRandomizer : MonoBehaviour
         bool found = false;
         if (!switchStart)
         {
-            foreach (GameObject gate in allSwitches)
+            foreach (GameObject sw in allSwitches)
             {
-                TwoWaySwitch twoSw = gate.GetComponent<TwoWaySwitch>();
+                TwoWaySwitch twoSw = sw.GetComponent<TwoWaySwitch>();
                 // A switch is expanded from one output only once its other output is also in the
                 // table, because both outputs together fix what its input must be.
-                if (getValueForSwitch(gate, "Output1").Equals(currentWire) && currentSolution.ContainsKey(twoSw.outputTwo.name))
+                if (getValueForSwitch(sw, "Output1").Equals(currentWire) && currentSolution.ContainsKey(twoSw.outputTwo.name))
                 {
-                    newSolution = generateNewSolutionsForSwitch(gate, currentSolution, (bool)currentSolution[currentWire], true, false);
+                    newSolution = generateNewSolutionsForSwitch(sw, currentSolution, (bool)currentSolution[currentWire], true, false);
                 }
-                else if (getValueForSwitch(gate, "Output2").Equals(currentWire) && currentSolution.ContainsKey(twoSw.outputOne.name))
+                else if (getValueForSwitch(sw, "Output2").Equals(currentWire) && currentSolution.ContainsKey(twoSw.outputOne.name))
                 {
-                    newSolution = generateNewSolutionsForSwitch(gate, currentSolution, (bool)currentSolution[currentWire], false, false);
+                    newSolution = generateNewSolutionsForSwitch(sw, currentSolution, (bool)currentSolution[currentWire], false, false);
                 }
                 else if(switchWireTable.ContainsKey(currentSolution.GetHashCode()))
                 {
                     Hashtable previousTable = (Hashtable)switchWireTable[currentSolution.GetHashCode()];
                     if(previousTable.ContainsKey(twoSw.outputOne.name) && previousTable.ContainsKey(twoSw.outputTwo.name))
                     {
-                        if (getValueForSwitch(gate, "Output1").Equals(currentWire))
+                        if (getValueForSwitch(sw, "Output1").Equals(currentWire))
                         {
-                            newSolution = generateNewSolutionsForSwitch(gate, currentSolution, (bool)currentSolution[currentWire], true, true);
+                            newSolution = generateNewSolutionsForSwitch(sw, currentSolution, (bool)currentSolution[currentWire], true, true);
 
                         }
-                        else if (getValueForSwitch(gate, "Output2").Equals(currentWire))
+                        else if (getValueForSwitch(sw, "Output2").Equals(currentWire))
                         {
-                            newSolution = generateNewSolutionsForSwitch(gate, currentSolution, (bool)currentSolution[currentWire], false, true);
+                            newSolution = generateNewSolutionsForSwitch(sw, currentSolution, (bool)currentSolution[currentWire], false, true);
                         }
                     }
                 }
