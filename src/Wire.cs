@@ -153,8 +153,8 @@ public class Wire : BasePoweredCompontent
             float iconSpeedMultiplier = adjustedSpacing / this.currentIconSpawnInterval;
             bool sideWire = false;
             bool upWire = false;
-            bool upLeftWire = false;
-            bool upRightWire = false;
+            bool leftWire = false;
+            bool rightWire = false;
             // Only straight wires are handled: upward when the end is higher, otherwise
             // horizontal, chosen by x; a downward wire is treated as horizontal.
             if (this.startPoint.transform.position.y < this.endPoint.transform.position.y)
@@ -170,17 +170,17 @@ public class Wire : BasePoweredCompontent
             {
                 if (this.startPoint.transform.position.x > this.endPoint.transform.position.x)
                 {
-                    upLeftWire = true;
+                    leftWire = true;
                 }
                 else
                 {
-                    upRightWire = true;
+                    rightWire = true;
                 }
             }
 
             // One icon per spacing step until the end point is reached or passed; the last icon's
             // end can overshoot the wire end.
-            while ((upWire && startPosition.y < endPosition.y) || (sideWire && upLeftWire && startPosition.x > endPosition.x) || (sideWire && upRightWire && startPosition.x < endPosition.x))
+            while ((upWire && startPosition.y < endPosition.y) || (sideWire && leftWire && startPosition.x > endPosition.x) || (sideWire && rightWire && startPosition.x < endPosition.x))
             {
                 GameObject icon = ObjectPool.instance.GetObjectForType("CurrentIcon", false);
                 icon.transform.position = startPosition;
@@ -193,13 +193,13 @@ public class Wire : BasePoweredCompontent
                     icon.SendMessage("setDirection", "UP");
                     icon.SendMessage("setEndPoint", startPosition);
                 }
-                else if (sideWire && upLeftWire)
+                else if (sideWire && leftWire)
                 {
                     startPosition += new Vector3(adjustedSpacing * -1, 0, 0);
                     icon.SendMessage("setDirection", "LEFT");
                     icon.SendMessage("setEndPoint", startPosition);
                 }
-                else if (sideWire && upRightWire)
+                else if (sideWire && rightWire)
                 {
                     startPosition += new Vector3(adjustedSpacing, 0, 0);
                     icon.SendMessage("setDirection", "RIGHT");
